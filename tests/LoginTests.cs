@@ -1,39 +1,64 @@
-using System;
-using System.Net;
-using System.Net.Sockets;
-using System.ServiceModel;
-using KSoNatleBD;
-using KSoNatleWCF;
+using System.Runtime.InteropServices;
 using Xunit;
 
 namespace KSoNatleBD.Tests
 {
     public class LoginTests
     {
-        static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         [Fact]
         public void ProgramLoginReturnsTheUser()
         {
-            int port = FreePort();
-            ServiceHost host = KSoNatleService.Open(port);
-            try
+            using (StandIn standIn = new StandIn())
             {
                 KSoNatle server = new KSoNatle();
-                server.Set_Appserver("localhost", port.ToString());
+                server.Set_Appserver("localhost", standIn.Port);
                 object dataOut;
                 string error;
                 Assert.Equal(0, server.ProgramLogin(new object[] { "ana" }, out dataOut, out error));
                 Assert.Equal("ana", ((object[])dataOut)[0]);
             }
-            finally { host.Close(); }
+        }
+
+        [Fact]
+        public void ProgramLoginRejectsAnEmptyUser()
+        {
+            using (StandIn standIn = new StandIn())
+            {
+                KSoNatle server = new KSoNatle();
+                server.Set_Appserver("localhost", standIn.Port);
+                object dataOut;
+                string error;
+                Assert.Equal(1, server.ProgramLogin(new object[] { "" }, out dataOut, out error));
+                Assert.Equal("Usuario no informado", error);
+            }
+        }
+
+        [Fact]
+        public void ProgramLoginToALostServerReturnsZeroWithTheMessage()
+        {
+            using (StandIn standIn = new StandIn())
+            {
+                KSoNatle server = standIn.Login("ana");
+                standIn.Close();
+                object dataOut;
+                string error;
+                Assert.Equal(0, server.ProgramLogin(new object[] { "ana" }, out dataOut, out error));
+                Assert.Equal(0, dataOut);
+                Assert.False(string.IsNullOrEmpty(error));
+            }
+        }
+
+        [Fact]
+        public void ServerFaultsReachTheCallerAsCOMExceptions()
+        {
+            using (StandIn standIn = new StandIn())
+            {
+                KSoNatle server = new KSoNatle();
+                server.Set_Appserver("localhost", standIn.Port);
+                Assert.Contains("La sesion no ha sido iniciada", Assert.Throws<COMException>(() => server.GenerarRMT(new object[] { 1 })).Message);
+                server = standIn.Login("ana");
+                Assert.Contains("Empresa no informada", Assert.Throws<COMException>(() => server.AsignaEmpresa(new object[0])).Message);
+            }
         }
     }
 }

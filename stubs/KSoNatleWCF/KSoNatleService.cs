@@ -73,7 +73,7 @@ namespace KSoNatleWCF
         public object AS_DataRequest(string ProviderName, object[] Data)
         {
             Log("AS_DataRequest", ProviderName, Data);
-            return ProviderName + ":" + Show(Data);
+            return ProviderName + ":" + Data.Length + ":" + Show(Data);
         }
 
         public object AS_GetProviderNames()
