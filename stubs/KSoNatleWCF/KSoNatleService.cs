@@ -32,6 +32,7 @@ namespace KSoNatleWCF
             host.Close();
         }
 
+        // Prints the call, then refuses it when the session has not logged in.
         void Log(string operation, params object[] inputs)
         {
             Console.WriteLine(operation + "(" + string.Join(", ", inputs.Select(Show)) + ")");
