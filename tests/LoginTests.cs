@@ -10,8 +10,7 @@ namespace KSoNatleBD.Tests
         {
             using (StandIn standIn = new StandIn())
             {
-                KSoNatle server = new KSoNatle();
-                server.Set_Appserver("localhost", standIn.Port);
+                KSoNatle server = standIn.Connect();
                 object dataOut;
                 string error;
                 Assert.Equal(0, server.ProgramLogin(new object[] { "ana" }, out dataOut, out error));
@@ -24,8 +23,7 @@ namespace KSoNatleBD.Tests
         {
             using (StandIn standIn = new StandIn())
             {
-                KSoNatle server = new KSoNatle();
-                server.Set_Appserver("localhost", standIn.Port);
+                KSoNatle server = standIn.Connect();
                 object dataOut;
                 string error;
                 Assert.Equal(1, server.ProgramLogin(new object[] { "" }, out dataOut, out error));
@@ -53,8 +51,7 @@ namespace KSoNatleBD.Tests
         {
             using (StandIn standIn = new StandIn())
             {
-                KSoNatle server = new KSoNatle();
-                server.Set_Appserver("localhost", standIn.Port);
+                KSoNatle server = standIn.Connect();
                 Assert.Contains("La sesion no ha sido iniciada", Assert.Throws<COMException>(() => server.GenerarRMT(new object[] { 1 })).Message);
                 server = standIn.Login("ana");
                 Assert.Contains("Empresa no informada", Assert.Throws<COMException>(() => server.AsignaEmpresa(new object[0])).Message);

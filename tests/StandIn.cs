@@ -22,11 +22,18 @@ namespace KSoNatleBD.Tests
             host = KSoNatleService.Open(int.Parse(Port));
         }
 
-        /// <summary>A KSoNatle set to this server and logged in, as the COM client does.</summary>
-        public KSoNatle Login(string user)
+        /// <summary>A KSoNatle set to this server, as the COM client does.</summary>
+        public KSoNatle Connect()
         {
             KSoNatle server = new KSoNatle();
             server.Set_Appserver("localhost", Port);
+            return server;
+        }
+
+        /// <summary>A KSoNatle set to this server and logged in.</summary>
+        public KSoNatle Login(string user)
+        {
+            KSoNatle server = Connect();
             object dataOut;
             string error;
             Assert.Equal(0, server.ProgramLogin(new object[] { user }, out dataOut, out error));
