@@ -45,14 +45,12 @@ namespace KSoNatleBD
                 object value = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
                 return value == null ? DBNull.Value : value;                
             }
-            catch (TimeoutException)
+            catch (TimeoutException exception)
             {
-                // A timeout takes the same reconnect-and-retry path as a communication failure.
-                // The update may therefore be sent twice if the first call reached the server
-                // before timing out.
+                // A timeout reconnects but does not resend: the server may already have applied
+                // the delta before the call timed out.
                 InicializaServer();
-                object value = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                return value == null ? DBNull.Value : value;
+                throw new COMException(exception.GetType().FullName + Message);
             }
             catch (Exception exception) {
                 throw new COMException( exception.GetType().FullName + exception.Message);
@@ -471,14 +469,12 @@ namespace KSoNatleBD
                 pDataOUT = dataOut;
                 return value;
             }
-            catch (TimeoutException)
+            catch (TimeoutException exception)
             {
+                // A timeout reconnects but does not run the statement again: the server may
+                // already have run it before the call timed out.
                 InicializaServer();
-                object[] dataIN = (object[])pDataIN;
-                object[] dataOut;
-                int value = com.EjecutarSQL(dataIN, out dataOut, out pStError);
-                pDataOUT = dataOut;
-                return value;
+                throw new COMException(exception.GetType().FullName + "  " + Message);
             }
             catch (Exception exception)
             {

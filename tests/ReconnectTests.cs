@@ -7,7 +7,21 @@ namespace KSoNatleBD.Tests
     public class ReconnectTests
     {
         [Fact]
-        public void CallsThatRetryLogInAgainAfterTheServerRestarts()
+        public void GetRecordsLogsInAgainAndRetriesAfterTheServerRestarts()
+        {
+            using (StandIn standIn = new StandIn())
+            {
+                KSoNatle server = standIn.Login("ana");
+                object ownerData = "", parameters = "";
+                int count;
+                server.AS_ApplyUpdates("Reconexion", "fila", 0, out count, ref ownerData);
+                standIn.Restart();
+                Assert.Equal("fila", server.AS_GetRecords("Reconexion", -1, out count, 0, "", ref parameters, ref ownerData));
+            }
+        }
+
+        [Fact]
+        public void UpdatesAndStatementsThatTimeOutAfterTheServerRanThemAreNotSentAgain()
         {
             using (StandIn standIn = new StandIn())
             {
@@ -15,12 +29,15 @@ namespace KSoNatleBD.Tests
                 object dataOut, ownerData = "", parameters = "";
                 string error;
                 int count;
-                standIn.Restart();
+                standIn.RestartBeforeNextReply();
+                COMException exception = Assert.Throws<COMException>(() => server.AS_ApplyUpdates("Una vez", "fila", 0, out count, ref ownerData));
+                Assert.EndsWith("El tiempo de inactividad ha sido superado, por favor ingrese nuevamente", exception.Message);
+                Assert.Equal("fila", server.AS_GetRecords("Una vez", -1, out count, 0, "", ref parameters, ref ownerData));
+                standIn.RestartBeforeNextReply();
+                exception = Assert.Throws<COMException>(() => server.EjecutarSQL(new object[] { "DELETE FROM usuarios" }, out dataOut, out error));
+                Assert.EndsWith("El tiempo de inactividad ha sido superado, por favor ingrese nuevamente", exception.Message);
+                // The timeout logged in again, so the next statement runs.
                 Assert.Equal(0, server.EjecutarSQL(new object[] { "SELECT 1" }, out dataOut, out error));
-                standIn.Restart();
-                Assert.Equal(DBNull.Value, server.AS_ApplyUpdates("Reconexion", "fila", 0, out count, ref ownerData));
-                standIn.Restart();
-                Assert.Equal("fila", server.AS_GetRecords("Reconexion", -1, out count, 0, "", ref parameters, ref ownerData));
             }
         }
 

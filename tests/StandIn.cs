@@ -2,13 +2,15 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Dispatcher;
 using KSoNatleWCF;
 using Xunit;
 
 namespace KSoNatleBD.Tests
 {
     /// <summary>Hosts the stand-in server in-process on a free loopback port.</summary>
-    sealed class StandIn : IDisposable
+    sealed class StandIn : IDispatchMessageInspector, IDisposable
     {
         public readonly string Port;
         ServiceHost host;
@@ -42,11 +44,27 @@ namespace KSoNatleBD.Tests
 
         public void Close() { host.Close(); }
 
+        /// <summary>The new host listens before the old one closes its sessions.</summary>
         public void Restart()
         {
-            host.Close();
+            ServiceHost old = host;
+            old.ChannelDispatchers[0].Listener.Close();
             host = KSoNatleService.Open(int.Parse(Port));
+            old.Close();
         }
+
+        /// <summary>
+        /// The server runs the next call, then restarts before it replies, so the call times out
+        /// after the server has run it.
+        /// </summary>
+        public void RestartBeforeNextReply()
+        {
+            ((ChannelDispatcher)host.ChannelDispatchers[0]).Endpoints[0].DispatchRuntime.MessageInspectors.Add(this);
+        }
+
+        object IDispatchMessageInspector.AfterReceiveRequest(ref Message request, IClientChannel channel, InstanceContext instanceContext) { return null; }
+
+        void IDispatchMessageInspector.BeforeSendReply(ref Message reply, object correlationState) { Restart(); }
 
         public void Dispose() { host.Abort(); }
     }
