@@ -506,7 +506,8 @@ namespace KSoNatleBD
             // after a failure.
             g_valueA = valueA;
             g_valueB = valueB;
-            // Each call replaces the channel without closing the previous one.
+            // Each call aborts the previous channel, which may be faulted, before replacing it.
+            if (com != null) { ((IClientChannel)com).Abort(); }
             com =  (new ServiceWrapper<KSoNatleBD.ServiceReference.IKSoNatleWCF>(valueA, valueB)).Channel;
         }
 
