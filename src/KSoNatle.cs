@@ -493,22 +493,22 @@ namespace KSoNatleBD
         /// </summary>
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
             // The login result is written to g_data_out and g_Txterror. Only g_Txterror is read,
             // as the COM error text.
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1) { throw new COMException(g_Txterror); }        
         }
-        private string g_valueA, g_valueB;
+        private string g_host, g_port;
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1")]
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string host, string port)
         {
             // The two values are stored so that InicializaServer can build an identical channel
             // after a failure.
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_host = host;
+            g_port = port;
             // Each call aborts the previous channel, which may be faulted, before replacing it.
             if (com != null) { ((IClientChannel)com).Abort(); }
-            com =  (new ServiceWrapper<KSoNatleBD.ServiceReference.IKSoNatleWCF>(valueA, valueB)).Channel;
+            com =  (new ServiceWrapper<KSoNatleBD.ServiceReference.IKSoNatleWCF>(host, port)).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)

@@ -3,15 +3,15 @@ using System.ServiceModel;
 namespace KactusDiscovery
 {
     /// <summary>
-    /// Builds the client channel of contract T to the application server. valueA is the server's
-    /// host name and valueB its port. The binding carries a session, as the contract requires.
+    /// Builds the client channel of contract T to the application server at host and port. The
+    /// binding carries a session, as the contract requires.
     /// </summary>
     public class ServiceWrapper<T>
     {
-        public ServiceWrapper(string valueA, string valueB)
+        public ServiceWrapper(string host, string port)
         {
             ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
-                new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/KSoNatleWCF"));
+                new EndpointAddress("net.tcp://" + host + ":" + port + "/KSoNatleWCF"));
             Channel = factory.CreateChannel();
         }
 
