@@ -112,15 +112,15 @@ namespace KSoNatleBD
         public object AS_DataRequest(string ProviderName, object Data)
         {
              
-            object[] dataDataIn;
+            object[] dataIn;
             // Anything other than DBNull must already be an object[], or the cast throws
             // InvalidCastException. This cast runs before the try block, so that exception is not
             // converted to a COMException.
-            if (!(Data is DBNull)){ dataDataIn = (object[])Data; }
-            else { dataDataIn = new object[1]; dataDataIn[0] = ""; }
+            if (!(Data is DBNull)){ dataIn = (object[])Data; }
+            else { dataIn = new object[1]; dataIn[0] = ""; }
             try
             {
-                return com.AS_DataRequest(ProviderName, dataDataIn);
+                return com.AS_DataRequest(ProviderName, dataIn);
             }
             catch (FaultException exception)
             {
@@ -131,7 +131,7 @@ namespace KSoNatleBD
                 // Data requests reconnect and retry only on a communication failure. A timeout is
                 // reported with the fixed message and not retried.
                 InicializaServer();
-                return com.AS_DataRequest(ProviderName, dataDataIn);
+                return com.AS_DataRequest(ProviderName, dataIn);
             }
             catch (TimeoutException exception)
             {
@@ -398,8 +398,7 @@ namespace KSoNatleBD
             try
             {
                 object[] dataIn = (object[])pDataIN;
-                int value =  com.GenerarRMT(dataIn);
-                return value;
+                return com.GenerarRMT(dataIn);
             }
             catch (FaultException exception)
             {
