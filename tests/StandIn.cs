@@ -7,6 +7,9 @@ using System.ServiceModel.Dispatcher;
 using KSoNatleWCF;
 using Xunit;
 
+// Mono's configuration reader is not thread-safe: two hosts opening at once can fail.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace KSoNatleBD.Tests
 {
     /// <summary>Hosts the stand-in server in-process on a free loopback port.</summary>
